@@ -1,0 +1,115 @@
+using AnotherZombieGame.Entities;
+using System;
+using FlatRedBall;
+using FlatRedBall.Math.Geometry;
+namespace AnotherZombieGame.Factories
+{
+    /// <summary>
+    /// Builds WeaponStall entities for the current screen. Initialize must be given a non-empty
+    /// content manager name before CreateNew, or CreateNew throws.
+    /// </summary>
+    public static class WeaponStallFactory
+    {
+        #region Fields
+
+        public static string mContentManagerName;
+        private static FlatRedBall.Math.PositionedObjectList<AnotherZombieGame.Entities.WeaponStall> mScreenListReference;
+        #endregion
+
+        #region Event
+        public static System.Action<AnotherZombieGame.Entities.WeaponStall> EntitySpawned;
+        #endregion
+        #region Methods
+
+        #region Public
+
+        public static AnotherZombieGame.Entities.WeaponStall CreateNew()
+        {
+            return CreateNew(null);
+        }
+        /// <summary>
+        /// Every call constructs a new stall without adding it in the constructor. It is then added
+        /// to the managers once, on the given layer, which may be null.
+        /// </summary>
+        public static AnotherZombieGame.Entities.WeaponStall CreateNew(FlatRedBall.Graphics.Layer layer)
+        {
+			if (string.IsNullOrEmpty(mContentManagerName))
+			{
+				throw new System.Exception(@"You must first initialize the factory to use it.");
+			}
+            
+            AnotherZombieGame.Entities.WeaponStall toReturn = null;
+			
+				toReturn = new AnotherZombieGame.Entities.WeaponStall(mContentManagerName, false);
+				
+				toReturn.AddToManagers(layer);
+				
+            // The screen list is optional: if Initialize received null, the stall is only added to
+            // the managers. EntitySpawned fires last, after the stall is already managed and
+            // listed.
+            if (mScreenListReference != null)
+            {
+                mScreenListReference.Add(toReturn);
+            }
+            if (EntitySpawned != null)
+            {
+                EntitySpawned(toReturn);
+            }
+            return toReturn;
+        }
+
+        public static void Initialize(FlatRedBall.Math.PositionedObjectList<AnotherZombieGame.Entities.WeaponStall> listFromScreen, 
+            string contentManager)
+        {
+            mContentManagerName = contentManager;
+            mScreenListReference = listFromScreen;
+            
+        }
+
+        /// <summary>
+        /// Clearing the name makes CreateNew throw until Initialize is called again. Subscribers to
+        /// EntitySpawned are dropped too, so each screen must subscribe again.
+        /// </summary>
+        public static void Destroy()
+        {
+            mContentManagerName = null;
+            mScreenListReference = null;
+            
+            mPool.Clear();
+            EntitySpawned = null;
+        }
+
+        #endregion
+        #region Internal
+
+        /// <summary>
+        /// Fills the pool with 20 stalls built with the current content manager name.
+        /// </summary>
+        static void FactoryInitialize()
+        {
+            
+            for (int i = 0; i < 20; i++)
+            {
+                AnotherZombieGame.Entities.WeaponStall weaponStall = new AnotherZombieGame.Entities.WeaponStall(mContentManagerName, false);
+                mPool.AddToPool(weaponStall);
+            }
+        }
+
+        public static void MakeUnused(AnotherZombieGame.Entities.WeaponStall objectToMakeUnused)
+        {
+            MakeUnused(objectToMakeUnused, true);
+        }
+
+        public static void MakeUnused(AnotherZombieGame.Entities.WeaponStall objectToMakeUnused, bool callDestroy)
+        {
+				objectToMakeUnused.Destroy();
+        }
+        #endregion
+
+
+        #endregion
+        
+		              
+        private static AnotherZombieGame.Performance.PoolList<AnotherZombieGame.Entities.WeaponStall> mPool = new AnotherZombieGame.Performance.PoolList<AnotherZombieGame.Entities.WeaponStall>();
+    }
+}

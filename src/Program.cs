@@ -1,0 +1,16 @@
+#if WINDOWS || XBOX || ANDROID || IOS
+namespace AnotherZombieGame
+{
+    internal static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            using (var game = new Game1())
+                game.Run();
+        }
+    }
+}
+#endif
