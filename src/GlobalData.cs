@@ -1,16 +1,12 @@
 using Microsoft.Xna.Framework.Media;
 using FlatRedBall;
-using FlatRedBall.Audio;
 using FlatRedBall.Graphics;
-using FlatRedBall.Graphics.Animation;
 using AnotherZombieGame;
 using AnotherZombieGame.Screens;
 using AnotherZombieGame.Entities;
-using FlatRedBall.Graphics.Particle;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using FlatRedBall.Input;
-using FlatRedBall.Localization;
 
 namespace AnotherZombieGame
 {

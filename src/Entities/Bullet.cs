@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
-using FlatRedBall.Graphics.Animation;
 using FlatRedBall.Graphics;
-using FlatRedBall.Utilities;
 using FlatRedBall.Input;
 using FlatRedBall.Instructions;
 using Microsoft.Xna.Framework.Media;
-using FlatRedBall.Screens;
-using FlatRedBall.Gui;
 using FlatRedBall.Math;
 
 namespace AnotherZombieGame.Entities

@@ -1,23 +1,16 @@
 using System;
 using System.Collections.Generic;
 using FlatRedBall;
-using FlatRedBall.Graphics.Animation;
 using FlatRedBall.Graphics;
-using FlatRedBall.Localization;
-using FlatRedBall.Gui;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
-using MathHelper = FlatRedBall.Math.MathFunctions;
 using FlatRedBall.Input;
 using FlatRedBall.Instructions;
-using FlatRedBall.Utilities;
 using FlatRedBall.Math;
 // Generated Usings
-using FlatRedBall.Audio;
 using Microsoft.Xna.Framework.Audio;
-using AnimationChainCollection = System.Collections.Generic.List<FlatRedBall.Graphics.Animation.IAnimationChain>;
-using Color = Microsoft.Xna.Framework.Graphics.Color;
+using Color = Microsoft.Xna.Framework.Color;
 
 
 using Microsoft.Xna.Framework.Graphics;

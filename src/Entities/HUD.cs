@@ -3,11 +3,8 @@ using FlatRedBall;
 using FlatRedBall.Graphics;
 using FlatRedBall.AI.Pathfinding;
 using FlatRedBall.Instructions;
-using FlatRedBall.Entities;
-using FlatRedBall.Content.Scene;
 using AnotherZombieGame.Factories;
 using AnotherZombieGame.Performance;
-using AnotherZombieGame.DataTypes;
 using FlatRedBall.Content;
 namespace AnotherZombieGame.Entities
 {

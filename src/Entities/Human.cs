@@ -4,14 +4,9 @@ using FlatRedBall.Input;
 using FlatRedBall.Instructions;
 using FlatRedBall.AI.Pathfinding;
 using Microsoft.Xna.Framework.Media;
-using FlatRedBall.Graphics.Animation;
-using FlatRedBall.Audio;
-using FlatRedBall.Graphics.Particle;
 using AnotherZombieGame;
 using FlatRedBall.Math;
 using FlatRedBall.Math.Geometry;
-using FlatRedBall.Data;
-using FlatRedBall.Collision;
 
 using Microsoft.Xna.Framework.Audio;
 

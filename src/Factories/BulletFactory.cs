@@ -3,9 +3,6 @@ using AnotherZombieGame.Entities;
 using FlatRedBall;
 using FlatRedBall.Math.Geometry;
 using FlatRedBall.Instructions;
-using FlatRedBall.Utilities;
-using FlatRedBall.Graphics.Animation;
-using FlatRedBall.Graphics.Particle;
 using System.Linq;
 using AnotherZombieGame.Performance;
 

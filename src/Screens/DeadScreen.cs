@@ -4,14 +4,12 @@ using Microsoft.Xna.Framework.Input;
 
 using FlatRedBall;
 using FlatRedBall.Input;
-using FlatRedBall.Gui;
 using FlatRedBall.Instructions;
-using FlatRedBall.Graphics.Animation;
 using FlatRedBall.Graphics;
 
 using Keys = Microsoft.Xna.Framework.Input.Keys;
 // Generated Usings
-using Color = Microsoft.Xna.Framework.Graphics.Color;
+using Color = Microsoft.Xna.Framework.Color;
 
 
 using Microsoft.Xna.Framework.Graphics;

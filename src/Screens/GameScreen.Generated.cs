@@ -3,20 +3,14 @@ using System;
 using FlatRedBall.Math.Geometry;
 using Microsoft.Xna.Framework.Graphics;
 using FlatRedBall;
-using FlatRedBall.Screens;
-using FlatRedBall.Graphics.Particle;
-using FlatRedBall.Graphics.Model;
 using Color = Microsoft.Xna.Framework.Color;
 using Vector4 = Microsoft.Xna.Framework.Vector4;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 using Vector3 = Microsoft.Xna.Framework.Vector3;
-using FlatRedBall.Audio;
 using AnotherZombieGame.Entities;
 using FlatRedBall.Input;
 using FlatRedBall.Graphics;
 using AnotherZombieGame.Factories;
-using FlatRedBall.Math.Units.UnitManagers;
-using FlatRedBall.Utilities;
 using AnotherZombieGame.Performance;
 #endregion
 

@@ -1,27 +1,14 @@
 using System;
 using FlatRedBall;
-using FlatRedBall.Screens;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using FlatRedBall.Graphics.Animation;
-using Cursor = FlatRedBall.Gui.Cursor;
-using GuiManager = FlatRedBall.Gui.GuiManager;
 using FlatRedBall.Input;
 using FlatRedBall.Instructions;
-using FlatRedBall.Graphics.Particle;
 using FlatRedBall.Graphics;
-using FlatRedBall.Graphics.Model;
-using FlatRedBall.Math.Collision;
 using FlatRedBall.Math.Geometry;
-using FlatRedBall.Math.Paths;
-using FlatRedBall.Math.Splines;
-using FlatRedBall.Localization;
-using FlatRedBall.Utilities;
-using FlatRedBall.Graphics.Texture;
 using Microsoft.Xna.Framework.Media;
-using FlatRedBall.Content.Scene;
 namespace AnotherZombieGame.Screens
 {
     /// <summary>
@@ -337,7 +324,7 @@ namespace AnotherZombieGame.Screens
             mGamePad = GlobalData.mGamePad;
             // Music starts only when nothing is queued and the game has control of the media
             // player, so returning to the menu does not restart a track that is already playing.
-            if (MediaPlayer.Queue.Count < 1 && MediaPlayer.GameHasControl)
+            if (MediaPlayer.Queue.ActiveSong == null && MediaPlayer.GameHasControl)
             {
                 MediaPlayer.Play(GlobalData.BackgroundMusic1);
                 MediaPlayer.IsRepeating = true;
