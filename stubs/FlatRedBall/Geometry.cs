@@ -203,7 +203,7 @@ namespace FlatRedBall.Math.Geometry
             foreach (Shape shape in All()) ShapeManager.AddToLayer(shape, layer);
         }
 
-        public void RemoveFromManagers(bool clearThis)
+        public void RemoveFromManagers(bool unloadContentManagerWhenDone)
         {
             foreach (Shape shape in All()) ShapeManager.Shapes.Remove(shape);
         }
