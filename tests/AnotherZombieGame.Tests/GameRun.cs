@@ -66,7 +66,7 @@ namespace AnotherZombieGame.Tests
         /// </summary>
         public void Push(int pad, Buttons button, Vector2 leftStick = default)
         {
-            Hold(pad, leftStick, buttons: button);
+            Hold(pad, leftStick, leftTrigger: button == Buttons.LeftTrigger ? 1 : 0, rightTrigger: button == Buttons.RightTrigger ? 1 : 0, buttons: button);
             Step();
             Hold(pad, leftStick);
             Step();
