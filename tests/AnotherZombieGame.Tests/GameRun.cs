@@ -89,6 +89,7 @@ namespace AnotherZombieGame.Tests
             ToMainMenu();
             Push(0, Buttons.A, new Vector2(-1, 0));
             StepUntil(() => Current is GameScreen);
+            Hold(0);
             Step();
             return (GameScreen)Current;
         }
