@@ -110,12 +110,10 @@ namespace FlatRedBall
     public static class TimeManager
     {
         public static float SecondDifference { get; private set; }
-        public static double CurrentTime { get; private set; }
 
         internal static void Update(GameTime gameTime)
         {
             SecondDifference = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            CurrentTime = gameTime.TotalGameTime.TotalSeconds;
         }
     }
 }

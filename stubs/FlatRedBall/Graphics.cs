@@ -119,7 +119,7 @@ namespace FlatRedBall
     public static class SpriteManager
     {
         public static List<Camera> Cameras { get; private set; } = new List<Camera>();
-        public static List<Layer> Layers { get; private set; } = new List<Layer>();
+        internal static List<Layer> Layers = new List<Layer>();
         /// <summary>
         /// Objects whose velocities the engine applies each frame. A plain list, not a two-way one.
         /// </summary>
@@ -205,7 +205,7 @@ namespace FlatRedBall.Graphics
     {
         public string Name;
         public bool Visible = true;
-        public bool UsesPixelCoordinates;
+        internal bool UsesPixelCoordinates;
 
         public void UsePixelCoordinates()
         {

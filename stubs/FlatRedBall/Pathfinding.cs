@@ -12,14 +12,11 @@ namespace FlatRedBall.AI.Pathfinding
         public string Name;
         public Vector3 Position;
         internal List<PositionedNode> Links = new List<PositionedNode>();
-
-        public float X { get { return Position.X; } }
-        public float Y { get { return Position.Y; } }
     }
 
     public class NodeNetwork
     {
-        public List<PositionedNode> Nodes { get; } = new List<PositionedNode>();
+        internal List<PositionedNode> Nodes = new List<PositionedNode>();
 
         public PositionedNode GetClosestNodeTo(ref Vector3 position)
         {

@@ -21,7 +21,6 @@ namespace FlatRedBall
         public float RotationY { get; set; }
         public float RotationZ { get; set; }
         public float RelativeRotationZ { get; set; }
-        public float RotationZVelocity { get; set; }
         public PositionedObject Parent { get; private set; }
         internal List<PositionedObject> Children = new List<PositionedObject>();
         internal List<IList> ListsBelongingTo = new List<IList>();
@@ -31,12 +30,9 @@ namespace FlatRedBall
         public float Z { get { return Position.Z; } set { Position.Z = value; } }
         public float XVelocity { get { return Velocity.X; } set { Velocity.X = value; } }
         public float YVelocity { get { return Velocity.Y; } set { Velocity.Y = value; } }
-        public float ZVelocity { get { return Velocity.Z; } set { Velocity.Z = value; } }
         public float RelativeX { get { return RelativePosition.X; } set { RelativePosition.X = value; } }
-        public float RelativeY { get { return RelativePosition.Y; } set { RelativePosition.Y = value; } }
-        public float RelativeZ { get { return RelativePosition.Z; } set { RelativePosition.Z = value; } }
 
-        public PositionedObject TopParent
+        internal PositionedObject TopParent
         {
             get { return Parent == null ? this : Parent.TopParent; }
         }
@@ -98,7 +94,6 @@ namespace FlatRedBall
             if (Parent == null)
             {
                 Position += Velocity * seconds;
-                RotationZ += RotationZVelocity * seconds;
             }
         }
 
@@ -108,10 +103,8 @@ namespace FlatRedBall
         public virtual void Pause(Instructions.InstructionList instructions)
         {
             Vector3 velocity = Velocity;
-            float rotationZVelocity = RotationZVelocity;
-            instructions.Add(() => { Velocity = velocity; RotationZVelocity = rotationZVelocity; });
+            instructions.Add(() => Velocity = velocity);
             Velocity = Vector3.Zero;
-            RotationZVelocity = 0;
         }
 
         public void RemoveSelfFromListsBelongingTo()
