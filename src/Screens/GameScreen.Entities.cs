@@ -43,6 +43,7 @@ namespace AnotherZombieGame.Screens
         {
             //Sets up all the global game variables
             GlobalData.vCurrentLevel = 0;
+            GlobalData.SetPaused(false);
             //Makes a reference to the gamepad because we use it all over in the code
             mGamePad = GlobalData.mGamePad;
             rand = new Random();

@@ -71,6 +71,34 @@ namespace AnotherZombieGame.Tests
         }
 
         [Fact]
+        public void PausingDuringTheDeathFadeLeavesTheNextGameUnpaused()
+        {
+            using (GameRun game = new GameRun())
+            {
+                GameScreen screen = game.ToGameScreen();
+                Human player = GameRun.Player(screen);
+                player.vHealth = 1;
+                game.Step(10);
+                GameRun.List<Zombie>(screen, "lZombie")[0].Position = player.Position;
+                game.StepUntil(() => GameRun.Get<DieingScreen>(screen, "sDieingScreen") != null, 20);
+                game.Push(0, Buttons.Start);
+                game.StepUntil(() => GameRun.Current is DeadScreen, 300);
+                game.Push(0, Buttons.A);
+                game.StepUntil(() => GameRun.Current is MainMenu);
+                game.Push(0, Buttons.A, new Vector2(-1, 0));
+                game.StepUntil(() => GameRun.Current is GameScreen);
+                GameRun.Hold(0);
+                game.Step();
+                screen = (GameScreen)GameRun.Current;
+                game.Push(0, Buttons.Start);
+                Assert.NotNull(GameRun.Get<PauseScreen>(screen, "sPauseScreen"));
+                game.Push(0, Buttons.A);
+                Assert.False(screen.IsPaused);
+                game.Step(10);
+            }
+        }
+
+        [Fact]
         public void PooledBulletsAreHandedOutAgainAfterTheyExpire()
         {
             using (GameRun game = new GameRun())
