@@ -847,9 +847,9 @@ namespace AnotherZombieGame.Entities
             // no timer starts.
             if (vCurrentWeapon == 1 && GlobalData.vPistolClipSize != vPistolLoaded && vPistolSpare > 0)
             {
-                if (vPistolSpare < GlobalData.vPistolClipSize)
+                if (vPistolSpare < GlobalData.vPistolClipSize - vPistolLoaded)
                 {
-                    vPistolLoaded = vPistolSpare;
+                    vPistolLoaded += vPistolSpare;
                     vPistolSpare = 0;
                 }
                 else
@@ -864,9 +864,9 @@ namespace AnotherZombieGame.Entities
             }
             else if (vCurrentWeapon == 2 && GlobalData.vSMGClipSize != vSMGLoaded && vSMGSpare > 0)
             {
-                if (vSMGSpare < GlobalData.vSMGClipSize)
+                if (vSMGSpare < GlobalData.vSMGClipSize - vSMGLoaded)
                 {
-                    vSMGLoaded = vSMGSpare;
+                    vSMGLoaded += vSMGSpare;
                     vSMGSpare = 0;
                 }
                 else
@@ -879,9 +879,9 @@ namespace AnotherZombieGame.Entities
             }
             else if (vCurrentWeapon == 3 && GlobalData.vShotgunClipSize != vShotgunLoaded && vShotgunSpare > 0)
             {
-                if (vShotgunSpare < GlobalData.vShotgunClipSize)
+                if (vShotgunSpare < GlobalData.vShotgunClipSize - vShotgunLoaded)
                 {
-                    vShotgunLoaded = vShotgunSpare;
+                    vShotgunLoaded += vShotgunSpare;
                     vShotgunSpare = 0;
                 }
                 else

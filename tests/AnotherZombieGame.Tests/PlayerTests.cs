@@ -143,6 +143,13 @@ namespace AnotherZombieGame.Tests
                 game.Push(0, Buttons.X);
                 Assert.Equal(5, Loaded(player));
                 Assert.Equal(0, GameRun.Get<int>(player, "vPistolSpare"));
+
+                game.Step(120);
+                GameRun.Set(player, "vPistolLoaded", 3);
+                GameRun.Set(player, "vPistolSpare", 4);
+                game.Push(0, Buttons.X);
+                Assert.Equal(7, Loaded(player));
+                Assert.Equal(0, GameRun.Get<int>(player, "vPistolSpare"));
             }
         }
 
