@@ -374,7 +374,7 @@ namespace AnotherZombieGame.Screens
             {
                 SceneFile3d3.RemoveFromManagers(unloadContentManagerWhenDone: false);
             }
-            Space_Explosion_sfx.Dispose();
+            if (this.UnloadsContentManagerWhenDestroyed && ContentManagerName != FlatRedBallServices.GlobalContentManager) { Space_Explosion_sfx.Dispose(); }
             for (int i = this.lHuman.Count - 1; i > -1; i--)
             {
                 lHuman[i].Destroy();
