@@ -330,9 +330,10 @@ namespace AnotherZombieGame.Screens
                     // hit kills, for 10 + 10 + 50 = 70 points.
                     for (int iBult = lBullet.Count - 1; iBult > -1; iBult--)
                     {
-                        // Destroy takes an entity out of its list, so the index is stepped down
-                        // after each one. The != -1 tests stop the remaining passes from indexing
-                        // at -1 once the zombie at index 0 is gone.
+                        // Destroy takes an entity out of its list. The loop's own step reaches the
+                        // next bullet, and a killed zombie's index is stepped down. The != -1 tests
+                        // stop the remaining passes from indexing at -1 once the zombie at index 0
+                        // is gone.
                         if (iZom != -1 && iBult != -1 && lZombie[iZom].vSize == 1)
                         {
                             if (lZombie[iZom].Body1.CollideAgainst(lBullet[iBult].Body))
@@ -341,7 +342,6 @@ namespace AnotherZombieGame.Screens
                                 {
                                     lZombie[iZom].vHealth -= lBullet[iBult].vDamage;
                                     lBullet[iBult].Destroy();
-                                    iBult--;
                                     lHuman[0].vPoints += 10;
                                 }
                                 else
@@ -364,7 +364,6 @@ namespace AnotherZombieGame.Screens
                                 {
                                     lZombie[iZom].vHealth -= lBullet[iBult].vDamage;
                                     lBullet[iBult].Destroy();
-                                    iBult--;
                                     lHuman[0].vPoints += 10;
                                 }
                                 else
@@ -387,7 +386,6 @@ namespace AnotherZombieGame.Screens
                                 {
                                     lZombie[iZom].vHealth -= lBullet[iBult].vDamage;
                                     lBullet[iBult].Destroy();
-                                    iBult--;
                                     lHuman[0].vPoints += 10;
                                 }
                                 else
@@ -416,7 +414,6 @@ namespace AnotherZombieGame.Screens
                                 {
                                     lZombie[iZom].vHealth -= lKnife[i].vDamage;
                                     lKnife[i].Destroy();
-                                    i--;
                                     lHuman[0].vPoints += 10;
                                 }
                                 else
@@ -440,7 +437,6 @@ namespace AnotherZombieGame.Screens
                                 {
                                     lZombie[iZom].vHealth -= lKnife[i].vDamage;
                                     lKnife[i].Destroy();
-                                    i--;
                                     lHuman[0].vPoints += 10;
                                 }
                                 else
@@ -464,7 +460,6 @@ namespace AnotherZombieGame.Screens
                                 {
                                     lZombie[iZom].vHealth -= lKnife[i].vDamage;
                                     lKnife[i].Destroy();
-                                    i--;
                                     lHuman[0].vPoints += 10;
                                 }
                                 else
@@ -637,9 +632,9 @@ namespace AnotherZombieGame.Screens
         void SpawnAZombie()
         {
             Zombie newZombie = ZombieFactory.CreateNew();
-            // rand.Next(3) yields 0 to 2, so tRand1 is 1, 2 or 3 and chooses the edge the zombie
+            // rand.Next(4) yields 0 to 3, so tRand1 is 1, 2, 3 or 4 and chooses the edge the zombie
             // starts on.
-            float tRand1 = rand.Next(3) + 1;
+            float tRand1 = rand.Next(4) + 1;
             // rand.Next(200) - 120 gives -120 to 79, the position along the chosen edge.
             float tRand2 = rand.Next(200) - 120;
             newZombie.nZombieNodeNetwork = nZombieNodeNetwork;

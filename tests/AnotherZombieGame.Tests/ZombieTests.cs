@@ -34,7 +34,7 @@ namespace AnotherZombieGame.Tests
                 var zombies = GameRun.List<Zombie>(screen, "lZombie");
                 game.Step(10);
                 Assert.Equal(4, zombies.Count);
-                Assert.All(zombies, zombie => Assert.True(zombie.Y > 69 || zombie.X > 79 || zombie.Y < -109));
+                Assert.All(zombies, zombie => Assert.True(zombie.Y > 69 || zombie.X > 79 || zombie.Y < -109 || zombie.X < -119));
                 game.StepUntil(() => player.vHealth < 100, 60 * 180);
                 player.vHealth = 100000;
                 game.StepUntil(() => zombies.Count == 7, 60 * 60);
