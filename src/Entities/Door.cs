@@ -136,10 +136,10 @@ namespace AnotherZombieGame.Entities
 			}
 			// These names must match shapes in collision.shcx. A missing one makes FindByName
 			// return null, and the Clone call then throws.
-			mBody = (FlatRedBall.Math.Geometry.Polygon)((FlatRedBall.Math.AttachableList<global::FlatRedBall.Math.Geometry.Polygon>)Collision.Polygons).FindByName("Polygon1").Clone();
-			mBuySpace = (FlatRedBall.Math.Geometry.Polygon)((FlatRedBall.Math.AttachableList<global::FlatRedBall.Math.Geometry.Polygon>)Collision.Polygons).FindByName("BuySpace").Clone();
-			mVerticalAvoid = (FlatRedBall.Math.Geometry.AxisAlignedRectangle)((FlatRedBall.Math.AttachableList<global::FlatRedBall.Math.Geometry.AxisAlignedRectangle>)Collision.AxisAlignedRectangles).FindByName("AxisAlignedRectangle2").Clone();
-			mHorizontalAvoid = (FlatRedBall.Math.Geometry.AxisAlignedRectangle)((FlatRedBall.Math.AttachableList<global::FlatRedBall.Math.Geometry.AxisAlignedRectangle>)Collision.AxisAlignedRectangles).FindByName("AxisAlignedRectangle1").Clone();
+			mBody = Collision.Polygons.FindByName("Polygon1").Clone();
+			mBuySpace = Collision.Polygons.FindByName("BuySpace").Clone();
+			mVerticalAvoid = Collision.AxisAlignedRectangles.FindByName("AxisAlignedRectangle2").Clone();
+			mHorizontalAvoid = Collision.AxisAlignedRectangles.FindByName("AxisAlignedRectangle1").Clone();
 			PostInitialize();
 			if (addToManagers)
 			{

@@ -490,12 +490,12 @@ public static void LoadStaticContent (string contentManagerName)
         
 			// A nonzero PixelSize makes the sprite's size follow its texture coordinates, so
 			// cropping RightTextureCoordinate in UpdateBars also narrows the bar.
-			HealthBar.PixelSize = (float)0.244;
+			HealthBar.PixelSize = 0.244f;
 			HealthBar.TopTextureCoordinate = 0;
 			HealthBar.BottomTextureCoordinate = 1;
 			HealthBar.LeftTextureCoordinate = 0;
         
-			SprintBar.PixelSize = (float)0.244;
+			SprintBar.PixelSize = 0.244f;
 			SprintBar.TopTextureCoordinate = 0;
 			SprintBar.BottomTextureCoordinate = 1;
 			SprintBar.LeftTextureCoordinate = 0;

@@ -30,7 +30,7 @@ namespace AnotherZombieGame.Factories
 		// we can avoid the need for an internal ContentManager;
 		public static Bullet CreateNew()
 		{
-			return CreateNew((FlatRedBall.Graphics.Layer)null);
+			return CreateNew(null);
 		}
 
 		public static Bullet CreateNew(FlatRedBall.Graphics.Layer layer)

@@ -68,15 +68,15 @@ namespace AnotherZombieGame.Screens
 
 
 			// Class specific initialization
-			Score = ((FlatRedBall.Math.AttachableList<global::FlatRedBall.Graphics.Text>)SceneFile.Texts).FindByName("Score");
+			Score = SceneFile.Texts.FindByName("Score");
 			Score.AdjustPositionForPixelPerfectDrawing = true;
 			Layer2D = new FlatRedBall.Graphics.Layer();
 			Layer2D.Name = "Layer2D";
 			// This is the text named lowercase "score", separate from Score, which holds the
 			// number.
-			Scoretext = ((FlatRedBall.Math.AttachableList<global::FlatRedBall.Graphics.Text>)SceneFile.Texts).FindByName("score");
+			Scoretext = SceneFile.Texts.FindByName("score");
 			Scoretext.AdjustPositionForPixelPerfectDrawing = true;
-			Continue = ((FlatRedBall.Math.AttachableList<global::FlatRedBall.Graphics.Text>)SceneFile.Texts).FindByName("continue");
+			Continue = SceneFile.Texts.FindByName("continue");
 			Continue.AdjustPositionForPixelPerfectDrawing = true;
 			PostInitialize();
 			base.Initialize(addToManagers);

@@ -261,14 +261,14 @@ namespace AnotherZombieGame.Screens
         public virtual void PostInitialize()
         {
             HiddenLayerVisible = false;
-            QuitButtonAlpha = (float)1;
-            PlayButton1Alpha = (float)1;
-            PlayButton2Alpha = (float)1;
-            CreditsButtonAlpha = (float)1;
+            QuitButtonAlpha = 1f;
+            PlayButton1Alpha = 1f;
+            PlayButton2Alpha = 1f;
+            CreditsButtonAlpha = 1f;
             SelectedPlay1Visible = false;
             SelectedPlay2Visible = false;
             SelectedQuitVisible = false;
-            ImagesSceneAlpha = (float)1;
+            ImagesSceneAlpha = 1f;
             SelectedCreditsVisible = true;
         }
         /// <summary>

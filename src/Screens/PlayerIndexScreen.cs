@@ -78,9 +78,9 @@ namespace AnotherZombieGame.Screens
 
 
 			// Class specific initialization
-			PressStartText = ((FlatRedBall.Math.AttachableList<global::FlatRedBall.Graphics.Text>)SceneFile.Texts).FindByName("Text");
+			PressStartText = SceneFile.Texts.FindByName("Text");
 			PressStartText.AdjustPositionForPixelPerfectDrawing = true;
-			Background = ((FlatRedBall.Math.AttachableList<global::FlatRedBall.Sprite>)SceneFile.Sprites).FindByName("titlewithbackground1");
+			Background = SceneFile.Sprites.FindByName("titlewithbackground1");
 			PostInitialize();
 			base.Initialize(addToManagers);
 			if (addToManagers)
