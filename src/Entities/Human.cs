@@ -475,7 +475,6 @@ namespace AnotherZombieGame.Entities
             vHasSprint = false;
             vSprintLeft = GlobalData.vSprintLength;
             vSprintRecharge = 0;
-            System.Text.StringBuilder tempTextInput = new System.Text.StringBuilder("Open ", 32);
         }
 
         private void CustomActivity()
@@ -796,11 +795,8 @@ namespace AnotherZombieGame.Entities
             // The swing starts half the knife width past 270° from the current facing. With a
             // width of 90 the start is RotationZ − 315°, the same heading as RotationZ + 45°.
             // vToRotate carries the full width in radians.
-            float Tempy45 = 270 + (GlobalData.vKnifeWidth / 2);
-            double Rotate = RotationZ - Tempy45 * (Math.PI / 180);
-            tempKnife.RotationZ = (float)Rotate;
-            double vRotate = GlobalData.vKnifeWidth * (Math.PI / 180);
-            tempKnife.vToRotate = vRotate;
+            tempKnife.RotationZ = (float)(RotationZ - (270 + GlobalData.vKnifeWidth / 2) * (Math.PI / 180));
+            tempKnife.vToRotate = GlobalData.vKnifeWidth * (Math.PI / 180);
             // vKnifeDelay drops by one each frame in WeaponActivity. Another knife can be thrown
             // only once it reaches 0.
             vKnifeDelay = GlobalData.vKnifeDelay;

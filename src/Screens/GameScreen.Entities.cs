@@ -44,8 +44,7 @@ namespace AnotherZombieGame.Screens
             rand = new Random();
             // The nodes are loaded once here, and every zombie from SpawnAZombie shares this same
             // network.
-            FlatRedBall.Content.AI.Pathfinding.NodeNetworkSave tempNodeNetworkSave = FlatRedBall.Content.AI.Pathfinding.NodeNetworkSave.FromFile("Content/Entities/Zombie/NodeNetworkFile.nntx");
-            nZombieNodeNetwork = tempNodeNetworkSave.ToNodeNetwork();
+            nZombieNodeNetwork = FlatRedBall.Content.AI.Pathfinding.NodeNetworkSave.FromFile("Content/Entities/Zombie/NodeNetworkFile.nntx").ToNodeNetwork();
 
             // The camera block starts fully opaque and CustomActivity clears it on its first call,
             // so the screen stays covered until the first frame has run.

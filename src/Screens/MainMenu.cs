@@ -168,9 +168,7 @@ namespace AnotherZombieGame.Screens
         public override void Initialize(bool addToManagers)
         {
             LoadStaticContent(ContentManagerName);
-            bool contentAlreadyLoaded = FlatRedBallServices.IsLoaded<Scene>(@"content/screens/mainmenu/mainscenefile.scnx", ContentManagerName);
             MainSceneFile = FlatRedBallServices.Load<Scene>(@"content/screens/mainmenu/mainscenefile.scnx", ContentManagerName);
-            contentAlreadyLoaded = FlatRedBallServices.IsLoaded<ShapeCollection>(@"content/screens/mainmenu/collsion.shcx", ContentManagerName);
             Collsion = FlatRedBallServices.Load<ShapeCollection>(@"content/screens/mainmenu/collsion.shcx", ContentManagerName);
             ImagesScene = MainSceneFile.Sprites.FindByName("titlewithbackground1");
             QuitButton = MainSceneFile.Sprites.FindByName("button_quit1");
