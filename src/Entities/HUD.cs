@@ -573,9 +573,9 @@ public static void LoadStaticContent (string contentManagerName)
 			}
 			
 			SprintBar.Visible = vHasSprint;
-			// Divided by 150, not 100. vSprintLeft 75 gives 0.5, a half bar, and the starting 100
-			// fills about two thirds. Above 150 the bar stops updating.
-			float tempSprint = (float)vSprintLeft/150;
+			// Divided by the full sprint length of 150, not 100. vSprintLeft 75 gives 0.5, a half
+			// bar, and the starting 100 fills about two thirds. Above 150 the bar stops updating.
+			float tempSprint = (float)vSprintLeft/GlobalData.vSprintLength;
 			if (tempSprint <= 1 && tempSprint >= 0)
 			{
 				SprintBar.RightTextureCoordinate = tempSprint;

@@ -459,10 +459,10 @@ namespace AnotherZombieGame.Entities
             vHealth = 100;
             vWantToPause = false;
             vDead = false;
-            // The player starts on weapon 1 with full pistol reserve and 8 loaded. The other two
-            // guns start empty.
+            // The player starts on weapon 1 with full pistol reserve and a full clip loaded. The
+            // other two guns start empty.
             vPistolSpare = GlobalData.vPistolMaximumSpareAmmo;
-            vPistolLoaded = 8;
+            vPistolLoaded = GlobalData.vPistolClipSize;
             vSMGSpare = 0;
             vSMGLoaded = 0;
             vShotgunSpare = 0;
