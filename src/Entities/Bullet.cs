@@ -58,7 +58,7 @@ namespace AnotherZombieGame.Entities
         /// True until the flight direction has been computed. CustomInitialize sets it back to true
         /// each time the bullet is added.
         /// </summary>
-        bool counter;
+        bool directionPending;
         /// <summary>
         /// Seconds left before the bullet destroys itself.
         /// </summary>
@@ -464,14 +464,14 @@ namespace AnotherZombieGame.Entities
         private void CustomInitialize()
         {
             vTargetRotation = 0f;
-            counter = true;
+            directionPending = true;
             // Lifetime in seconds, counted down in CustomActivity.
             amountOfTimeLeft = 5.0;
         }
 
         private void CustomActivity()
         {
-            if (counter)
+            if (directionPending)
             {
                 // Example: vTargetRotation 0, vSpray 10 and vSpeed 15 give an angle of about
                 // 0.1745 rad, XVelo about 14.77 and YVelo about 2.60.
@@ -482,7 +482,7 @@ namespace AnotherZombieGame.Entities
                 YVelo = (float)System.Math.Sin(angle) * vSpeed;
                 // The direction is computed once, so later changes to vTargetRotation, vSpray or
                 // vSpeed do not alter the flight.
-                counter = false;
+                directionPending = false;
                 // The velocity is negated, so the bullet moves opposite to the angle stored in
                 // RotationZ. In the example above it moves at about (-14.77, -2.60).
                 XVelocity = -XVelo;

@@ -34,7 +34,7 @@ namespace AnotherZombieGame.Entities
 		private static FlatRedBall.Scene SceneFile3d1;
 		private FlatRedBall.Math.Geometry.Polygon mBody;
 		private FlatRedBall.Math.Geometry.Polygon mBuySpace;
-		private FlatRedBall.Scene SpiteObject;
+		private FlatRedBall.Scene SpriteObject;
 		private FlatRedBall.Math.Geometry.AxisAlignedRectangle mVerticalAvoid;
 		private FlatRedBall.Math.Geometry.AxisAlignedRectangle mHorizontalAvoid;
         protected bool mIsPaused;
@@ -96,11 +96,11 @@ namespace AnotherZombieGame.Entities
 				return mHorizontalAvoid;
 			}
 		}
-		public bool SpiteObjectVisible
+		public bool SpriteObjectVisible
 		{
 			set
 			{
-				SpiteObject.Visible = value;
+				SpriteObject.Visible = value;
 			}
 		}
 
@@ -129,10 +129,10 @@ namespace AnotherZombieGame.Entities
 			LoadStaticContent(ContentManagerName);
 			// Each door gets its own copy of the scene, so hiding one door's sprites leaves other
 			// doors unchanged.
-			SpiteObject = SceneFile3d1.Clone();
-			for (int i = 0; i < SpiteObject.Texts.Count; i++)
+			SpriteObject = SceneFile3d1.Clone();
+			for (int i = 0; i < SpriteObject.Texts.Count; i++)
 			{
-				SpiteObject.Texts[i].AdjustPositionForPixelPerfectDrawing = true;
+				SpriteObject.Texts[i].AdjustPositionForPixelPerfectDrawing = true;
 			}
 			// These names must match shapes in collision.shcx. A missing one makes FindByName
 			// return null, and the Clone call then throws.
@@ -157,7 +157,7 @@ namespace AnotherZombieGame.Entities
 		{
 			// Generated Activity
 			CustomActivity();
-			SpiteObject.ManageAll();
+			SpriteObject.ManageAll();
 		}
         public virtual void Destroy()
         {
@@ -175,9 +175,9 @@ namespace AnotherZombieGame.Entities
 			{
 				FlatRedBall.Math.Geometry.ShapeManager.Remove(BuySpace);
 			}
-			if (SpiteObject != null)
+			if (SpriteObject != null)
 			{
-				SpiteObject.RemoveFromManagers(false);
+				SpriteObject.RemoveFromManagers(false);
 			}
 			if (VerticalAvoid != null)
 			{
@@ -229,8 +229,8 @@ namespace AnotherZombieGame.Entities
 			{
 				mBuySpace.AttachTo(this, true);
 			}
-			SpiteObject.AddToManagers(layerToAddTo);
-			SpiteObject.AttachAllDetachedTo(this, true);
+			SpriteObject.AddToManagers(layerToAddTo);
+			SpriteObject.AttachAllDetachedTo(this, true);
 			FlatRedBall.Math.Geometry.ShapeManager.AddToLayer(mVerticalAvoid, layerToAddTo);
 			mVerticalAvoid.Visible = false;
 			if (mVerticalAvoid.Parent == null)
@@ -256,7 +256,7 @@ namespace AnotherZombieGame.Entities
 			// Generated ConvertToManuallyUpdated
 			ForceUpdateDependenciesDeep();
 			FlatRedBall.SpriteManager.ConvertToManuallyUpdated(this);
-			SpiteObject.ConvertToManuallyUpdated();
+			SpriteObject.ConvertToManuallyUpdated();
 		}
 		public static void LoadStaticContent (string contentManagerName)
 		{
@@ -366,7 +366,7 @@ namespace AnotherZombieGame.Entities
 			InstructionManager.IgnorePausingFor(this);
 			InstructionManager.IgnorePausingFor(Body);
 			InstructionManager.IgnorePausingFor(BuySpace);
-			InstructionManager.IgnorePausingFor(SpiteObject);
+			InstructionManager.IgnorePausingFor(SpriteObject);
 			InstructionManager.IgnorePausingFor(VerticalAvoid);
 			InstructionManager.IgnorePausingFor(HorizontalAvoid);
         }
@@ -382,7 +382,7 @@ namespace AnotherZombieGame.Entities
 		private void CustomActivity()
 		{
 			// The sprites show only while the door is closed.
-			SpiteObjectVisible = !vOpened;
+			SpriteObjectVisible = !vOpened;
 
 			// The timer runs only while a timed door is open. Example: with vTime 10, the door
 			// closes on the first frame where vTimer is already >= 10, so one frame after the
