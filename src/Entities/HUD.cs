@@ -180,7 +180,10 @@ protected bool mIsPaused;
             TheRest = HUDSceneFile.Clone();
             
             
-            {int i = 0; for(; i < TheRest.Texts.Count; i++){TheRest.Texts[i].AdjustPositionForPixelPerfectDrawing = true;}};
+            for (int i = 0; i < TheRest.Texts.Count; i++)
+            {
+                TheRest.Texts[i].AdjustPositionForPixelPerfectDrawing = true;
+            }
 
             // These names must match objects in hudscenefile.scnx, because the mirrored properties
             // dereference the fields without a null check.
@@ -335,12 +338,12 @@ protected bool mIsPaused;
         /// </summary>
         public virtual void AddToManagersBottomUp (Layer layerToAddTo)
         {
-            float oldXOnAttach = RotationX;
-            float oldYOnAttach = RotationY;
-            float oldZOnAttach = RotationZ;
-            float oldXLocalOnAttach = X;
-            float oldYLocalOnAttach = Y;
-            float oldZLocalOnAttach = Z;
+            float oldRotationX = RotationX;
+            float oldRotationY = RotationY;
+            float oldRotationZ = RotationZ;
+            float oldX = X;
+            float oldY = Y;
+            float oldZ = Z;
             this.X = 0;
             this.Y = 0;
             this.Z = 0;
@@ -349,12 +352,12 @@ protected bool mIsPaused;
             this.RotationZ = 0;
             TheRest.AddToManagers(layerToAddTo);
             TheRest.AttachAllDetachedTo(this, true);
-            X = oldXLocalOnAttach;
-            Y = oldYLocalOnAttach;
-            Z = oldZLocalOnAttach;
-            RotationX = oldXOnAttach;
-            RotationY = oldYOnAttach;
-            RotationZ = oldZOnAttach;
+            X = oldX;
+            Y = oldY;
+            Z = oldZ;
+            RotationX = oldRotationX;
+            RotationY = oldRotationY;
+            RotationZ = oldRotationZ;
         }
         public virtual void ConvertToManuallyUpdated()
         {
@@ -563,10 +566,10 @@ public static void LoadStaticContent (string contentManagerName)
         {
 			// Worked example: vHealth 40 gives 0.4, showing the left 40% of the texture. Values
 			// such as 120 or -5 fall outside 0..1, and the bar keeps its previous state.
-			float i = (float)vHealth/100;
-			if (i <= 1 && i >= 0)
+			float tempHealth = (float)vHealth/100;
+			if (tempHealth <= 1 && tempHealth >= 0)
 			{
-				HealthBar.RightTextureCoordinate = i;
+				HealthBar.RightTextureCoordinate = tempHealth;
 				// Re-centering by the new half width keeps the left edge at vHealthBaseX while the
 				// right edge moves.
 				HealthBar.RelativeX = vHealthBaseX + HealthBar.ScaleX;
