@@ -89,25 +89,25 @@ namespace AnotherZombieGame
 		private static string ScreenToBeLoaded;
 		private static int PlayerIndexActualNumber;
 
-        public static void SetScreenToBeLoaded(string vString)
+        public static void SetScreenToBeLoaded(string screenName)
         {
-            ScreenToBeLoaded = vString;
+            ScreenToBeLoaded = screenName;
         }
         public static string RetrieveScreenToBeLoaded()
         {
             return ScreenToBeLoaded;
         }
-        public static void SetScoreBoard(int i)
+        public static void SetScoreBoard(int score)
         {
-            vLatestScoreBoard = i;
+            vLatestScoreBoard = score;
         }
         public static int RetrieveScore()
         {
             return vLatestScoreBoard;
         }
-		public static void SetPaused(bool p)
+		public static void SetPaused(bool paused)
 		{
-			vPaused = p;
+			vPaused = paused;
 		}
 		public static bool IsPaused()
 		{

@@ -561,7 +561,7 @@ namespace AnotherZombieGame.Entities
                     {
                         IsBuying = true;
                         vNoSpasmBuy = true;
-                        BuyStall((StallList[i]));
+                        BuyStall(StallList[i]);
                     }
                 }
             }

@@ -626,34 +626,34 @@ namespace AnotherZombieGame.Screens
         void SpawnAZombie()
         {
             Zombie newZombie = ZombieFactory.CreateNew();
-            // rand.Next(4) yields 0 to 3, so tRand1 is 1, 2, 3 or 4 and chooses the edge the zombie
+            // rand.Next(4) yields 0 to 3, so tEdge is 1, 2, 3 or 4 and chooses the edge the zombie
             // starts on.
-            float tRand1 = rand.Next(4) + 1;
+            float tEdge = rand.Next(4) + 1;
             // rand.Next(200) - 120 gives -120 to 79, the position along the chosen edge.
-            float tRand2 = rand.Next(200) - 120;
+            float tAlongEdge = rand.Next(200) - 120;
             newZombie.nZombieNodeNetwork = nZombieNodeNetwork;
             newZombie.vSize = rand.Next(3) + 1;
             newZombie.DoorList = lDoor;
 
-            if (tRand1 == 1)
+            if (tEdge == 1)
             {
-                newZombie.X = tRand2;
+                newZombie.X = tAlongEdge;
                 newZombie.Y = 70f;
             }
-            if (tRand1 == 2)
+            if (tEdge == 2)
             {
                 newZombie.X = 80f;
-                newZombie.Y = tRand2;
+                newZombie.Y = tAlongEdge;
             }
-            if (tRand1 == 3)
+            if (tEdge == 3)
             {
-                newZombie.X = tRand2;
+                newZombie.X = tAlongEdge;
                 newZombie.Y = -110f;
             }
-            if (tRand1 == 4)
+            if (tEdge == 4)
             {
                 newZombie.X = -120f;
-                newZombie.Y = tRand2;
+                newZombie.Y = tAlongEdge;
             }
         }
         /// <summary>

@@ -29,8 +29,8 @@ namespace AnotherZombieGame.Screens
         private Layer HiddenLayer;
         private AxisAlignedRectangle QuitCollision;
         private AxisAlignedRectangle PlayCollision1;
-        private AxisAlignedRectangle PlayCollision2;
-        private AxisAlignedRectangle PlayCollision3;
+        private AxisAlignedRectangle BuyCollision;
+        private AxisAlignedRectangle CreditsCollision;
         private Sprite SelectedPlay1;
         private Sprite SelectedPlay2;
         private Sprite SelectedQuit;
@@ -181,8 +181,8 @@ namespace AnotherZombieGame.Screens
             HiddenLayer.Name = "HiddenLayer";
             QuitCollision = Collsion.AxisAlignedRectangles.FindByName("QuitCollision1");
             PlayCollision1 = Collsion.AxisAlignedRectangles.FindByName("PlayCollision1");
-            PlayCollision2 = Collsion.AxisAlignedRectangles.FindByName("BuyCollision2");
-            PlayCollision3 = Collsion.AxisAlignedRectangles.FindByName("CreditsCollision");
+            BuyCollision = Collsion.AxisAlignedRectangles.FindByName("BuyCollision2");
+            CreditsCollision = Collsion.AxisAlignedRectangles.FindByName("CreditsCollision");
             SelectedPlay1 = MainSceneFile.Sprites.FindByName("selected1");
             SelectedPlay2 = MainSceneFile.Sprites.FindByName("selected2");
             SelectedQuit = MainSceneFile.Sprites.FindByName("selected3");
@@ -279,8 +279,8 @@ namespace AnotherZombieGame.Screens
             Collsion.AddToManagers(mLayer);
             ShapeManager.AddToLayer(QuitCollision, HiddenLayer);
             ShapeManager.AddToLayer(PlayCollision1, HiddenLayer);
-            ShapeManager.AddToLayer(PlayCollision2, HiddenLayer);
-            ShapeManager.AddToLayer(PlayCollision3, HiddenLayer);
+            ShapeManager.AddToLayer(BuyCollision, HiddenLayer);
+            ShapeManager.AddToLayer(CreditsCollision, HiddenLayer);
         }
         public virtual void ConvertToManuallyUpdated()
         {
